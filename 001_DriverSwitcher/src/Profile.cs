@@ -1,21 +1,21 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 using DriverInfo = DriverSwitcher.DriverSwitcherInterface.DriverInfo;
 
 namespace DriverSwitcher {
-    // A driver profile: the driver chosen for each device. In its file a line per device holds
-    // the device ID, the driver's provider and its version, separated by tabs.
+    // The driver chosen for each device (by ID); in its file, a line per device: device ID,
+    // provider and version, tab-separated.
     internal class Profile {
-        // Device ID -> the driver chosen for it.
         internal readonly Dictionary<String, DriverInfo> Drivers = new Dictionary<String, DriverInfo>();
 
         internal Boolean Load(String profilePath) {
             String[] lines;
             try {
                 lines = File.ReadAllLines(profilePath);
-            } catch (Exception exception) when (exception is IOException || exception is UnauthorizedAccessException) {
+            } catch (Exception) {
                 return (false);
             } // end of try
 
@@ -24,13 +24,20 @@ namespace DriverSwitcher {
                 if (fields.Length != 3) {
                     return (false);
                 } // end of if
-                DriverInfo driverInfo = new DriverInfo();
-                driverInfo.deviceID = fields[0];
-                driverInfo.provider = fields[1];
-                driverInfo.version = fields[2];
-                Drivers[driverInfo.deviceID] = driverInfo;
+                Drivers[fields[0]] = new DriverInfo { deviceID = fields[0], provider = fields[1], version = fields[2] };
             } // end of foreach
             return (true);
         } // end of method Load
+
+        internal Boolean Save(String profilePath) {
+            try {
+                Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(profilePath)));
+                File.WriteAllLines(profilePath, Drivers.Values.Select(driver =>
+                    driver.deviceID + "\t" + driver.provider + "\t" + driver.version));
+            } catch (Exception) {
+                return (false);
+            } // end of try
+            return (true);
+        } // end of method Save
     } // end of class Profile
 } // end of namespace DriverSwitcher

@@ -14,7 +14,7 @@ namespace DriverSwitcher {
         } // end of method LoadProfile
 
         internal static Boolean SaveProfile(Profile profile, string profilePath) {
-            return (true);
+            return (profile.Save(profilePath));
         } // end of method SaveProfile
     } // end of class ProfileManager
 } // end of namespace DriverSwitcher
