@@ -103,17 +103,17 @@ namespace DriverSwitcher {
             }
 
             DriverInfo[] drivers = new DriverInfo[count];
-            Int32 count2;
+            Int32 index;
             // Records are contiguous, one Marshal.SizeOf stride apart; with 8192-byte records,
             // record n starts at deviceListPtr + n × 8192.
-            for (count2 = 0; count2 < count; count2++)  {
+            for (index = 0; index < count; index++)  {
                 DriverInfoInternal driverInfoInternal = (DriverInfoInternal)Marshal.PtrToStructure(
                     deviceListPtr,
                     typeof(DriverInfoInternal));
-                drivers[count2] = GetDriverInfo(driverInfoInternal);
+                drivers[index] = GetDriverInfo(driverInfoInternal);
 
                 // The pointer moves only between records, so it never points past the last one.
-                if (count2 < (count - 1)) {
+                if (index < (count - 1)) {
                     deviceListPtr = IntPtr.Add(deviceListPtr, 
                         Marshal.SizeOf(typeof(DriverInfoInternal)));
                 } // end of if
